@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Init : MonoBehaviour {
+
+	void Awake()
+	{
+		Application.targetFrameRate = 30;
+	}
+}
