@@ -68,11 +68,17 @@ public class GameTests
 		string output = Run("wait 1", "show");
 		Assert.EndsWith("IdleWorld wears", Line(output, "pony Pony0"));
 		Assert.InRange(Position(output, "pony Pony0").magnitude, 0, 0.5f);
-		output = Run("wait 5", "show");
-		Assert.EndsWith("Trot wears", Line(output, "pony Pony0"));
-		Vector3 pony = Position(output, "pony Pony0");
-		Assert.InRange(pony.magnitude, 2, 5);
-		Assert.InRange((Position(output, "camera") - pony - new Vector3(0, 8, -14)).magnitude, 0, 1);
+		int cornerVisits = 0;
+		bool inCorner = false;
+		for (int i = 0; i < 32; i++)
+		{
+			output = Run("wait 0.5", "show");
+			Vector3 pony = Position(output, "pony Pony0");
+			Assert.InRange((Position(output, "camera") - pony - new Vector3(0, 8, -14)).magnitude, 0, 1);
+			cornerVisits += pony.x > 1.5f && pony.z > 1.5f && !inCorner ? 1 : 0;
+			inCorner = pony.x > 1.5f && pony.z > 1.5f;
+		}
+		Assert.Equal(2, cornerVisits);
 	}
 
 	[Fact]
@@ -142,7 +148,8 @@ public class GameTests
 	{
 		string output = Run("wait 1", "click SwitchPonyButton", "click SwitchPonyButton", "click SwitchPonyButton", "show");
 		Assert.Contains("focus Pony3", output);
-		output = Run("click SwitchPonyButton", "wait 1.5") + Dressup() + Run("wait 6.5", "show");
+		Assert.Contains("focus Pony0", Run("click SwitchPonyButton", "wait 1.5", "show"));
+		output = Dressup() + Run("wait 6.5", "show");
 		Assert.Contains("state DRESSUP focus Pony0", output);
 		Assert.Contains("scale 1.30", output);
 		output = Run("click SwitchPonyButton", "show");
