@@ -16,6 +16,7 @@ public class GameTests
 		Environment.SetEnvironmentVariable("PLAYERPREFS", Path.Combine(Path.GetTempPath(), "pony-meadow-tests.txt"));
 		PlayerPrefs.DeleteAll();
 		UnityEngine.Random.seed = 3;
+		StateMachine.currentChestIndex = 0;
 	}
 
 	string Run(params string[] commands)
