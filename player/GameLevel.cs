@@ -12,6 +12,8 @@ public class GameLevel
 	List<GameObject>[] wardrobes = new List<GameObject>[4];
 	GameObject[] buttons = new GameObject[150];
 	GameObject[] guiObjects;
+	GameObject panel;
+	T4MBillBObjSC billboardScript;
 	GameObject carrotInChest, particles;
 	RuntimeAnimatorController chestController = new RuntimeAnimatorController { defaultState = "ChestIdle" };
 	TweenScale pulse;
@@ -49,7 +51,7 @@ public class GameLevel
 		GameObject tutorialChest = Chest(Make("TutorialChest", null, new Vector3(-10, 0, 40)), false);
 		tutorialChest.SetActive(false);
 
-		GameObject panel = Make("ItemPanel", null, new Vector3(0, -300, 0));
+		panel = Make("ItemPanel", null, new Vector3(0, -300, 0));
 		panel.AddComponent<UIGrid>();
 		panel.AddComponent<RepositionUIGridOnEnable>();
 		TweenPosition slide = panel.AddComponent<TweenPosition>();
@@ -187,7 +189,7 @@ public class GameLevel
 		tutorial.tutorialChest = tutorialChest;
 
 		GameObject billboard = Make("Billboard", null, new Vector3(0, 0, 50));
-		T4MBillBObjSC billboardScript = billboard.AddComponent<T4MBillBObjSC>();
+		billboardScript = billboard.AddComponent<T4MBillBObjSC>();
 		billboardScript.Render = billboard.AddComponent<Renderer>();
 		billboardScript.Transf = billboard.transform;
 		QualityManager quality = Make("QualityManager", null, Vector3.zero).AddComponent<QualityManager>();
@@ -274,8 +276,9 @@ public class GameLevel
 		}
 		foreach (string key in keys)
 		{
-			if (PlayerPrefs.GetInt(key, -1) != -1)
-				prefs += " " + key + "=" + PlayerPrefs.GetInt(key, -1);
+			int value = PlayerPrefs.GetInt(key, -1);
+			if (value != -1)
+				prefs += " " + key + "=" + value;
 		}
 		Console.WriteLine(prefs);
 		for (int p = 0; p < 4; p++)
@@ -307,11 +310,11 @@ public class GameLevel
 			gui += " " + go.name + (!go ? " gone" : go.activeInHierarchy ? " on" : " off");
 		}
 		Console.WriteLine(gui);
-		Console.WriteLine("switch button clickable " + guiObjects[0].GetComponent<Collider>().enabled + " scale " + pulse.transform.localScale.x.ToString("F2"));
+		Console.WriteLine("switch button clickable " + pulse.collider.enabled + " scale " + pulse.transform.localScale.x.ToString("F2"));
 		Console.WriteLine("carrot button clickable " + carrotButton.collider.enabled + " label " + carrotButton.carrotNumLabel.text);
 		GameObject last = Array.FindLast(buttons, button => button.activeSelf);
-		Console.WriteLine("panel at " + guiObjects[5].transform.localPosition + " shows " + Array.FindAll(buttons, button => button.activeSelf).Length + " items, the last " + last.name + " at " + last.transform.localPosition);
+		Console.WriteLine("panel at " + panel.transform.localPosition + " shows " + Array.FindAll(buttons, button => button.activeSelf).Length + " items, the last " + last.name + " at " + last.transform.localPosition);
 		Console.WriteLine("map camera rect " + mapCamera.rect + " size " + mapCamera.orthographicSize.ToString("F2"));
-		Console.WriteLine("tiled sprite type " + tiledSprite.type + ", billboard script enabled " + guiObjects[9].GetComponent<T4MBillBObjSC>().enabled);
+		Console.WriteLine("tiled sprite type " + tiledSprite.type + ", billboard script enabled " + billboardScript.enabled);
 	}
 }

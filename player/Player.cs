@@ -61,7 +61,8 @@ public class Player
 				Console.WriteLine("dragged " + n[1] + " " + n[2] + " to " + n[3] + " " + n[4]);
 				break;
 			case "click":
-				Collider button = GameObject.Find(words[1]) ? GameObject.Find(words[1]).GetComponent<Collider>() : null;
+				GameObject target = GameObject.Find(words[1]);
+				Collider button = target ? target.GetComponent<Collider>() : null;
 				if (button == null || !button.enabled)
 				{
 					Console.WriteLine(words[1] + " is not clickable");

@@ -104,7 +104,7 @@ namespace UnityEngine
 		{
 			MarkDestroyed(go);
 			Refresh(go);
-			(go.transform.parent == null ? roots : go.transform.parent.children).Remove(go.transform);
+			go.transform.siblings.Remove(go.transform);
 		}
 
 		static void MarkDestroyed(GameObject go)

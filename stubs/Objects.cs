@@ -291,6 +291,9 @@ namespace UnityEngine
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
+		// The list that holds this transform: its parent's children, or the scene's roots.
+		internal List<Transform> siblings { get { return parentTransform == null ? Application.roots : parentTransform.children; } }
+
 		public Transform parent
 		{
 			get { return parentTransform; }
@@ -298,9 +301,9 @@ namespace UnityEngine
 			{
 				Vector3 worldPosition = position;
 				Quaternion worldRotation = rotation;
-				(parentTransform == null ? Application.roots : parentTransform.children).Remove(this);
+				siblings.Remove(this);
 				parentTransform = value;
-				(value == null ? Application.roots : value.children).Add(this);
+				siblings.Add(this);
 				position = worldPosition;
 				rotation = worldRotation;
 			}
