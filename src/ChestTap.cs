@@ -60,10 +60,8 @@ public class ChestTap : MonoBehaviour {
 				initFingerPositionScreen = new Vector3(Input.touches[0].position.x,Input.touches[0].position.y,0);
 			}
 
-			if(Input.touches[0].phase == TouchPhase.Began)
+			if(Input.touches[0].phase == TouchPhase.Ended)
 			{
-				// Measured against the position stored for this same Began frame, so the distance
-				// is always 0 and every touch start counts as a tap.
 				if((initFingerPositionScreen - new Vector3(Input.touches[0].position.x,Input.touches[0].position.y,0)).sqrMagnitude < 1f)
 				{
 					touchPosition = new Vector3(Input.touches[0].position.x,Input.touches[0].position.y,0);

@@ -53,7 +53,7 @@ public class PonyTap : MonoBehaviour
 				initFingerPositionScreen = new Vector3(Input.touches[0].position.x, Input.touches[0].position.y, 0);
 			}
 			
-			if(Input.touches[0].phase == TouchPhase.Began)
+			if(Input.touches[0].phase == TouchPhase.Ended)
 			{
 				if((initFingerPositionScreen - (new Vector3(Input.touches[0].position.x, Input.touches[0].position.y, 0))).sqrMagnitude < 1.0f)
 				{

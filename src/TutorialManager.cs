@@ -62,6 +62,7 @@ public class TutorialManager : MonoBehaviour {
 			if(StateMachine.highestUnlockedDressupItem > StateMachine.startingDressupItemIndex+3)
 			{
 				Destroy(gameObject);
+				return;
 			}
 			
 			if(!tapAPonyTutDone)

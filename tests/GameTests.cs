@@ -85,7 +85,7 @@ public class GameTests
 	[Fact]
 	public void DragPansTheCameraWithinItsBoundsAndTheSwitchButtonFollowsAgain()
 	{
-		string output = Run("wait 1", "drag 600 650 400 650", "show");
+		string output = Run("wait 1", "drag 512 329 312 329", "show");
 		Assert.Contains("state EXPLORE", output);
 		Assert.InRange(Position(output, "camera").x, 3, 7);
 		output = Run("drag 900 650 100 650", "show");
