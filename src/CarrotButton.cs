@@ -27,7 +27,7 @@ public class CarrotButton : MonoBehaviour
 		// Needs at least one subscriber, since raising an event with none throws.
 		onPushedButton(true);
 		// spawn carrot
-		GameObject newCarrot = Instantiate(carrotPrefab, new Vector3(carrotSpawnTr.position.x, carrotSpawnTr.position.y, carrotSpawnTr.position.z), Quaternion.identity) as GameObject;
+		GameObject newCarrot = Instantiate(carrotPrefab, carrotSpawnTr.position, Quaternion.identity) as GameObject;
 		newCarrot.transform.rotation = carrotSpawnTr.rotation;
 		
 		int carrotNum = PlayerPrefs.GetInt("carrotNum", 0);
