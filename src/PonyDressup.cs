@@ -202,11 +202,9 @@ public class PonyDressup : MonoBehaviour
 				{
 					if(stateMachineRef.ponies[p].name == this.name)
 					{
-						ItemClick currentTypeItemClick = stateMachineRef.dressupItemButtons[index].gameObject.GetComponent<ItemClick>();
-						Material itemMaterial = currentTypeItemClick.itemMaterial;
-						string itemName = currentTypeItemClick.itemName;
+						ItemClick currentTypeItemClick = stateMachineRef.dressupItemButtons[index].GetComponent<ItemClick>();
 						
-						ApplyDressup(itemType, itemName, itemMaterial, index);
+						ApplyDressup(itemType, currentTypeItemClick.itemName, currentTypeItemClick.itemMaterial, index);
 					}
 				}
 			}
