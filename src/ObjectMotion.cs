@@ -69,8 +69,7 @@ public class ObjectMotion : MonoBehaviour
 		// Closes 30% of the gap each frame. Going from 0 toward 5, speed is 1.5, then 2.55, then
 		// 3.29.
 		speed = Mathf.Lerp(speed, desiredSpeed, 0.3f);
-		Vector3 newVec = tr.position + (toVec / toVec.magnitude) * Time.deltaTime * speed;
-		tr.position = newVec;
+		tr.position += (toVec / toVec.magnitude) * Time.deltaTime * speed;
 		
 		// Below 10% of the base speed the pony keeps its current facing. Only yaw is taken from
 		// the target direction, and then the offset is added.
