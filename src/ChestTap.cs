@@ -99,8 +99,7 @@ public class ChestTap : MonoBehaviour {
 			}
 			else
 			{
-				Vector3 direction = new Vector3(0,-90f,-180f);
-				Instantiate(carrotInChestPrefab, tr.position, Quaternion.Euler(direction));
+				Instantiate(carrotInChestPrefab, tr.position, Quaternion.Euler(new Vector3(0,-90f,-180f)));
 
 				int carrotNum = PlayerPrefs.GetInt("carrotNum", 0);
 				PlayerPrefs.SetInt("carrotNum", carrotNum+1);
