@@ -86,7 +86,7 @@ public class CameraDrag : MonoBehaviour {
 			tr.rotation = Quaternion.Lerp(tr.rotation, Quaternion.Euler(desiredEuler), lerpSpeed);
 
 			// Turns the focused pony to a fixed -120 degree yaw so its outfit faces the camera.
-			focusPonyTr.rotation = Quaternion.Lerp(focusPonyTr.rotation, Quaternion.Euler(dressupPonyOrientation), 0.2f);
+			focusPonyTr.rotation = Quaternion.Lerp(focusPonyTr.rotation, Quaternion.Euler(dressupPonyOrientation), lerpSpeed);
 		}
 
 		if(Input.GetMouseButtonDown(0))
